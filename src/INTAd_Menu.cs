@@ -19,6 +19,8 @@ public class INTAd_Menu : MonoBehaviour {
 	void Awake () {
 		// The unit ID is set before StartInterstitialAd so the request goes to the menu unit.
 		AndroidAdMobController.Instance.SetInterstisialsUnitID (AdMob_ID_INT);
+		AndroidAdMobController.Instance.OnInterstitialLoaded += OnInterstisialsLoaded;
+		AndroidAdMobController.Instance.OnInterstitialOpened += OnInterstisialsOpen;
 		ChartboostCacheAds ();
 		AdMob_INT_Start ();
 	}

@@ -29,6 +29,7 @@ public class INTAd_Start : MonoBehaviour {
 		// This subscription is the only place IsInterstisialsAdReady becomes true, and
 		// INTAds_AdMob relies on it.
 		AndroidAdMobController.Instance.OnInterstitialLoaded += OnInterstisialsLoaded;
+		AndroidAdMobController.Instance.OnInterstitialOpened += OnInterstisialsOpen;
 	}
 
 	void Start () {

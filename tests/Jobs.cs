@@ -131,13 +131,14 @@ public class Jobs {
 
 	#region J4 back key
 	[Fact]
-	public void J4_BackKeyShowsAdMob () {
+	public void J4_BackKeyShowsAdMobOnceThenChartboost () {
 		new GameObject ("Ads").AddComponent<INTAd_Start> ();
+		Chartboost.cacheInterstitial (CBLocation.TryHotGame);
 		Time.Run (0.5f);
 		Clear ();
-		Input.Hold (KeyCode.Escape, 1);
-		Time.Run (0.02f);
-		Assert.Equal (new[] { StartAdMob + "shown" }, Lines ());
+		Input.Hold (KeyCode.Escape, 2);
+		Time.Run (0.04f);
+		Assert.Equal (new[] { StartAdMob + "shown", StartAdMob + "requested", "Chartboost TryHotGame shown" }, Lines ());
 	}
 
 	[Theory]
@@ -184,12 +185,17 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J7_MenuFallbackGoesToChartboost () {
+	public void J7_MenuFallback () {
 		var menu = Menu ();
 		Time.Run (0.02f);
 		Clear ();
 		menu.SendMessage ("INTAds_AdMob");
 		Assert.Equal (new[] { MenuAdMob + "requested", "Chartboost TryHotGame shown" }, Lines ());
+		Time.Run (0.02f);
+		Clear ();
+		menu.SendMessage ("INTAds_AdMob");
+		Time.Run (0.02f);
+		Assert.Equal (new[] { MenuAdMob + "requested", MenuAdMob + "shown" }, Lines ());
 	}
 	#endregion
 }
