@@ -24,6 +24,11 @@ public class INTAd_Menu : MonoBehaviour {
 		ChartboostCacheAds ();
 		AdMob_INT_Start ();
 	}
+
+	void OnDestroy () {
+		AndroidAdMobController.Instance.OnInterstitialLoaded -= OnInterstisialsLoaded;
+		AndroidAdMobController.Instance.OnInterstitialOpened -= OnInterstisialsOpen;
+	}
 	#endregion
 
 	#region AdMob

@@ -32,6 +32,11 @@ public class INTAd_Start : MonoBehaviour {
 		AndroidAdMobController.Instance.OnInterstitialOpened += OnInterstisialsOpen;
 	}
 
+	void OnDestroy () {
+		AndroidAdMobController.Instance.OnInterstitialLoaded -= OnInterstisialsLoaded;
+		AndroidAdMobController.Instance.OnInterstitialOpened -= OnInterstisialsOpen;
+	}
+
 	void Start () {
 		StartCoroutine (INTAds_FAN (1.35f));
 	}
@@ -87,7 +92,10 @@ public class INTAd_Start : MonoBehaviour {
 	}
 	
 	public void FAN_INT_START_Cache () {
-		// Each call builds a new ad object and replaces the previous reference.
+		// Each call disposes the previous ad object, so its load can't set isLoaded, and builds a new one.
+		if (FAN_INT_OBJECT_START) {
+			FAN_INT_OBJECT_START.Dispose ();
+		}
 		FAN_INT_OBJECT_START = new AudienceNetwork.InterstitialAd ("YOUR_FAN_INTERSTITIAL_PLACEMENT_ID");
 		FAN_INT_OBJECT_START.Register (this.gameObject);
 		

@@ -60,7 +60,7 @@ namespace AudienceNetwork {
 	}
 
 	public class InterstitialAd : Ad {
-		bool loaded;
+		bool loaded, disposed;
 		public Action InterstitialAdDidLoad;
 
 		public InterstitialAd (string placementId) : base (placementId) {
@@ -69,7 +69,7 @@ namespace AudienceNetwork {
 		public void LoadAd () {
 			Debug.Log ("FAN interstitial " + placementId + " requested");
 			Time.NextFrame (() => {
-				if (!fill) return;
+				if (!fill || disposed) return;
 				loaded = true;
 				if (InterstitialAdDidLoad != null) InterstitialAdDidLoad ();
 			});
@@ -79,6 +79,11 @@ namespace AudienceNetwork {
 			if (!loaded) return;
 			loaded = false;
 			Debug.Log ("FAN interstitial " + placementId + " shown");
+		}
+
+		public void Dispose () {
+			disposed = true;
+			Debug.Log ("FAN interstitial " + placementId + " disposed");
 		}
 	}
 }

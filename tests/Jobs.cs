@@ -125,6 +125,7 @@ public class Jobs {
 		Time.Run (12);
 		Assert.Equal (new[] { 1.38f }, Times (StartAdMob + "shown"));
 		Assert.Equal (new[] { 0f, 1.38f }, Times (FanInterstitial + "requested"));
+		Assert.Equal (new[] { 1.38f }, Times (FanInterstitial + "disposed"));
 		Assert.Equal (new[] { 0f, 11.38f }, Times (StartAdMob + "requested"));
 	}
 	#endregion
