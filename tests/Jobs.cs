@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, then the branches the jobs rest on: src/'s scripts on objects
+// One test a job, then the branches the jobs rest on: src/'s scripts on objects
 // as a scene holds them, driven by the stand-in clock, read through the lines the stand-ins print.
 using System;
 using System.IO;
@@ -49,9 +49,9 @@ public class Jobs {
 		return menu;
 	}
 
-	#region J1 rotating top banner
+	#region Rotating top banner
 	[Fact]
-	public void J1_BannerRotates () {
+	public void BannerRotates () {
 		new GameObject ("Ads").AddComponent<BannerAd> ();
 		Time.Run (500);
 		var shown = Times (Banner + "shown at TOP");
@@ -68,7 +68,7 @@ public class Jobs {
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void J1_BannerEndsWithItsObject (bool destroy) {
+	public void BannerEndsWithItsObject (bool destroy) {
 		var ads = new GameObject ("Ads");
 		ads.AddComponent<BannerAd> ().Banners_Hide ();
 		Time.Run (2);
@@ -78,7 +78,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J1_Banners_HideDisposesTheCurrentBanner () {
+	public void Banners_HideDisposesTheCurrentBanner () {
 		var banner = new GameObject ("Ads").AddComponent<BannerAd> ();
 		Time.Run (2);
 		banner.Banners_Hide ();
@@ -86,9 +86,9 @@ public class Jobs {
 	}
 	#endregion
 
-	#region J2 rectangle ad
+	#region Rectangle ad
 	[Fact]
-	public void J2_RectangleFollowsItsObject () {
+	public void RectanglesFollowTheirObjects () {
 		RectangleFollowsItsObject<RectangleAd> ();
 		RectangleFollowsItsObject<RectangleAdGame> ();
 	}
@@ -105,9 +105,9 @@ public class Jobs {
 	}
 	#endregion
 
-	#region J3 startup interstitial
+	#region Startup interstitial
 	[Fact]
-	public void J3_StartShowsAudienceNetwork () {
+	public void StartShowsAudienceNetwork () {
 		var start = new GameObject ("Ads").AddComponent<INTAd_Start> ();
 		Assert.Equal (new[] { FanInterstitial + "requested", StartAdMob + "requested" }, Lines ());
 		Time.Run (1.36f);
@@ -119,7 +119,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J3_WithoutAudienceNetworkAdMobShows () {
+	public void WithoutAudienceNetworkAdMobShows () {
 		Ad.fill = false;
 		new GameObject ("Ads").AddComponent<INTAd_Start> ();
 		Time.Run (12);
@@ -130,9 +130,9 @@ public class Jobs {
 	}
 	#endregion
 
-	#region J4 back key
+	#region Back key
 	[Fact]
-	public void J4_BackKeyShowsAdMobOnceThenChartboost () {
+	public void BackKeyShowsAdMobOnceThenChartboost () {
 		new GameObject ("Ads").AddComponent<INTAd_Start> ();
 		Chartboost.cacheInterstitial (CBLocation.TryHotGame);
 		Time.Run (0.5f);
@@ -146,7 +146,7 @@ public class Jobs {
 	[InlineData (new[] { CBLocation.TryHotGame, CBLocation.TrendingGame }, new[] { "Chartboost TryHotGame shown" })]
 	[InlineData (new[] { CBLocation.TrendingGame }, new[] { "Chartboost TryHotGame requested", "Chartboost TrendingGame shown" })]
 	[InlineData (new CBLocation[0], new[] { "Chartboost TryHotGame requested", "Chartboost TrendingGame requested" })]
-	public void J4_BackKeyWithoutAdMobGoesToChartboost (CBLocation[] cached, string[] expected) {
+	public void BackKeyWithoutAdMobGoesToChartboost (CBLocation[] cached, string[] expected) {
 		AndroidAdMobController.Instance.fill = false;
 		new GameObject ("Ads").AddComponent<INTAd_Start> ();
 		foreach (var location in cached)
@@ -159,9 +159,9 @@ public class Jobs {
 	}
 	#endregion
 
-	#region J5 menu interstitial, J6 promo buttons, J7 menu fallback
+	#region Menu interstitial, promo buttons and fallback
 	[Fact]
-	public void J5_MenuCachesChartboostAndShowsAdMob () {
+	public void MenuCachesChartboostAndShowsAdMob () {
 		Menu ();
 		Time.Run (1);
 		Assert.Equal (new[] {
@@ -170,7 +170,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J6_PromoButtonsFollowTheCache () {
+	public void PromoButtonsFollowTheCache () {
 		Menu ();
 		var buttons = GameObject.Find ("Canvas").transform.Find ("AdsCB");
 		Func<string[]> active = () => new[] { "TryHotGame_M", "HotGamePromos_L", "TrendingGame_R" }.Where (name => buttons.Find (name).gameObject.activeSelf).ToArray ();
@@ -186,7 +186,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J7_MenuFallback () {
+	public void MenuFallback () {
 		var menu = Menu ();
 		Time.Run (0.02f);
 		Clear ();
