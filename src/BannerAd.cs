@@ -53,10 +53,8 @@ public class BannerAd : MonoBehaviour {
 		if (FanTimer < 31) {
 			RandomNO = new System.Random();
 			FanRandom = RandomNO.Next(0,5);
-			float FanShow;
-			FanShow = FanTimer + FanRandom;
 			FAN_Banner_Show ();
-			StartCoroutine (BannerAdSwitch_ToFAN (FanShow));
+			StartCoroutine (BannerAdSwitch_ToFAN (FanTimer + FanRandom));
 		}
 		FanTimer ++;
 		if (FanTimer == 30) {
