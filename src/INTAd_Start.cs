@@ -53,7 +53,7 @@ public class INTAd_Start : MonoBehaviour {
 	#endregion
 
 	#region AdMob
-	IEnumerator AdMob_INT_Show(float waitTime) {
+	IEnumerator AdMob_INT_START(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
 		AdMob_INT_Start ();
 	}
